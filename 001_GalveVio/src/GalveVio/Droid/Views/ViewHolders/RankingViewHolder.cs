@@ -1,0 +1,45 @@
+using Android.Support.V7.Widget;
+using Android.Widget;
+using Android.Views;
+using System;
+using Android.Graphics;
+using Square.Picasso;
+
+namespace GalveVio.Droid.Views.ViewHolders
+{
+	/// <summary>
+	/// Grid cell for a fighter ranking, showing name and photo.
+	/// </summary>
+	public class RankingViewHolder : RecyclerView.ViewHolder
+	{
+		private TextView titulo;
+        public ImageView imageView { get; set; }
+        private TextView autor;
+
+        /// <summary>
+        /// The ranking adapter passes a null author view, so SetAutor is not usable from it.
+        /// </summary>
+        public RankingViewHolder(View parent, TextView titulo, ImageView imageView, TextView autor, Action<int> listener) : base(parent)
+		{
+			this.titulo = titulo;
+			this.imageView = imageView;
+			this.autor = autor;
+			parent.Click += (sender, e) => listener(base.Position);
+		}
+
+        public void SetTitulo(string text)
+        {
+            this.titulo.Text = text;
+        }
+
+        public void SetAutor(string text)
+        {
+            this.autor.Text = text;
+        }
+
+        public void SetUrlImage(string url)
+        {
+            Picasso.With(DroidApplication.currentActiviy).Load(url).Into(this.imageView);
+        }
+    }
+}
