@@ -2,7 +2,7 @@ using GalveVio.Services.AppMessage;
 using GalveVio.Services.LogService;
 using GalveVio.Services.NetworkService;
 using GalveVio.Services.Tools;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace GalveVio.Services
 {

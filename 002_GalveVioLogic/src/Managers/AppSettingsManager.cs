@@ -3,7 +3,7 @@ using GalveVio.Models.Server.Rankings;
 using GalveVio.Models.Server.Veladas;
 using GalveVio.Models.Server.Videos;
 using GalveVio.Services.AppSettings;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
 
 namespace GalveVio.Logic.Managers

@@ -6,7 +6,7 @@ using GalveVio.ServerConnection.Managers;
 using GalveVio.Services.AppSettings;
 using GalveVio.Services.Droid.AppSettings;
 using GalveVio.Logic.Managers.VideosLoaderManager;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace FenlaFen.Droid
 {
@@ -18,20 +18,20 @@ namespace FenlaFen.Droid
     {
         public static void Register()
         {
-            var c = new Microsoft.Practices.Unity.UnityContainer();
+            var c = new Unity.UnityContainer();
             // The container is published first, so code that goes through Container sees every
             // registration made below.
             Container.SetUnityContainer(c);
 
-            c.RegisterType<IAppSettings, AppSettings>(new Microsoft.Practices.Unity.ContainerControlledLifetimeManager());
+            c.RegisterType<IAppSettings, AppSettings>(new Unity.Lifetime.ContainerControlledLifetimeManager());
 
-            c.RegisterType<IConnectionManager, ConnectionManager>(new Microsoft.Practices.Unity.ContainerControlledLifetimeManager());
+            c.RegisterType<IConnectionManager, ConnectionManager>(new Unity.Lifetime.ContainerControlledLifetimeManager());
             // InjectionConstructor takes the already-resolved instance, so the connection manager
             // is created here, at registration, not when a loader is first resolved.
-            c.RegisterType<INoticiasLoader, NoticiasLoader>(new Microsoft.Practices.Unity.ContainerControlledLifetimeManager(), new Microsoft.Practices.Unity.InjectionConstructor(c.Resolve<IConnectionManager>()));
-            c.RegisterType<IVideosLoader, VideosLoader>(new Microsoft.Practices.Unity.ContainerControlledLifetimeManager(), new Microsoft.Practices.Unity.InjectionConstructor(c.Resolve<IConnectionManager>()));
-            c.RegisterType<IRankingLoader, RankingLoader>(new Microsoft.Practices.Unity.ContainerControlledLifetimeManager(), new Microsoft.Practices.Unity.InjectionConstructor(c.Resolve<IConnectionManager>()));
-            c.RegisterType<IVeladasLoader, VeladasLoader>(new Microsoft.Practices.Unity.ContainerControlledLifetimeManager(), new Microsoft.Practices.Unity.InjectionConstructor(c.Resolve<IConnectionManager>()));
+            c.RegisterType<INoticiasLoader, NoticiasLoader>(new Unity.Lifetime.ContainerControlledLifetimeManager(), new Unity.Injection.InjectionConstructor(c.Resolve<IConnectionManager>()));
+            c.RegisterType<IVideosLoader, VideosLoader>(new Unity.Lifetime.ContainerControlledLifetimeManager(), new Unity.Injection.InjectionConstructor(c.Resolve<IConnectionManager>()));
+            c.RegisterType<IRankingLoader, RankingLoader>(new Unity.Lifetime.ContainerControlledLifetimeManager(), new Unity.Injection.InjectionConstructor(c.Resolve<IConnectionManager>()));
+            c.RegisterType<IVeladasLoader, VeladasLoader>(new Unity.Lifetime.ContainerControlledLifetimeManager(), new Unity.Injection.InjectionConstructor(c.Resolve<IConnectionManager>()));
         }
     }
 }

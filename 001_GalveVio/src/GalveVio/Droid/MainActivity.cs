@@ -12,7 +12,6 @@ using Android.Widget;
 using GalveVio.Droid.Views;
 using GalveVio.Droid.Views.Noticias;
 using GalveVio.Droid.Views.Utils;
-using GalveVio.Models.Modelo;
 
 using Android.Support.V4.View;
 using Android.Support.V7.Widget;

@@ -8,7 +8,6 @@ using Android.Views;
 using Android.Views.Animations;
 using Android.Widget;
 using GalveVio.Droid;
-using GalveVio.Models.Modelo;
 using GalveVio.Droid.Views.Utils;
 using Android.Runtime;
 using SeekBar = Android.Widget.SeekBar;

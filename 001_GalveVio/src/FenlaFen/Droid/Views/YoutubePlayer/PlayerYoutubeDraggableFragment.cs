@@ -5,8 +5,6 @@ using Android.Webkit;
 using Android.Widget;
 using GalveVio.Droid;
 using GalveVio.Droid.Views.Utils;
-using GalveVio.Models.Modelo;
-using Java.Util.Concurrent;
 using SeekBar = Android.Widget.SeekBar;
 
 namespace FenlaFen.Droid.Views.YoutubePlayer

@@ -81,7 +81,7 @@ namespace GalveVio.Droid.Views.Adapters
 
         }
 
-		private void OnClick(int position)
+		public void OnClick(int position)
 		{
             // The detail fragment is added rather than replacing the list, and the back stack
             // entry lets Back remove it and return to the list.

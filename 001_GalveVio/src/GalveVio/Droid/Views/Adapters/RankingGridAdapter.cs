@@ -72,7 +72,7 @@ namespace GalveVio.Droid.Views.Adapters
 		/// The detail screen is added above the grid in the shared container; Back removes it
 		/// through the back stack.
 		/// </summary>
-		private void OnClick(int position)
+		public void OnClick(int position)
 		{
 			RankingView rankingView = new RankingView(rankingList.Ranking[position]);
             var tr = ((AppCompatActivity)DroidApplication.currentActiviy).SupportFragmentManager.BeginTransaction();

@@ -7,13 +7,11 @@ using Android.Webkit;
 using Android.Views;
 using Android.App;
 using Android.Widget;
-using Java.Interop;
 using Java.Lang;
 using Android.Graphics;
 using GalveVio.Logic;
 using Bellalix.Models.Server.SocialMedia.Youtube;
 using GalveVio.Services.Youtube;
-using static Android.Widget.MediaController;
 
 namespace GalveVio.Droid.Views.Utils
 {

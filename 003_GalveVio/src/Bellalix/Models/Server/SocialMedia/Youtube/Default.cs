@@ -1,0 +1,7 @@
+namespace Bellalix.Models.Server.SocialMedia.Youtube
+{
+    public class Default
+    {
+        public string Url { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Bellalix.Models.Server.SocialMedia.Youtube
+{
+    /// <summary>
+    /// One search result.
+    /// </summary>
+    public class Item
+    {
+        public Id Id { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Bellalix.Models.Server.SocialMedia.Youtube
+{
+    public class Medium
+    {
+        public string Url { get; set; }
+    }
+}

@@ -1,0 +1,4 @@
+namespace GalveVio.Models.Server.Videos
+{
+    public enum VideoType { Destacados, Entrenamientos, Hightlighs, KOs, Motivacional }
+}

@@ -1,0 +1,77 @@
+// The launcher's command line: launcher SERVER [KEY=VALUE ...], where the pairs are the data of
+// the shared link that the app was opened with. Then one command a line.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Launcher;
+
+if (args.Length == 0)
+{
+    Console.WriteLine("usage: Launcher SERVER [KEY=VALUE ...]");
+    return 2;
+}
+var link = args.Skip(1).Select(a => a.Split('=', 2)).ToDictionary(p => p[0], p => (object)p[1]);
+var phone = Phone.Start(args[0], link);
+Show();
+const string help = "commands: tap ID-OR-TEXT [N] | tab NAME-OR-NUMBER | back | menu [ENTRY] | quit";
+Console.WriteLine(help);
+while (true)
+{
+    Console.Write("> ");
+    var line = Console.ReadLine();
+    if (line == null)
+        break;
+    var words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+    if (words.Length == 0)
+        continue;
+    var rest = words.Length > 1 ? words[1] : "";
+    try
+    {
+        switch (words[0].ToLowerInvariant())
+        {
+            case "tap":
+                var n = rest.LastIndexOf(' ');
+                if (n > 0 && int.TryParse(rest.Substring(n + 1), out var index))
+                    phone.Tap(rest.Substring(0, n), index);
+                else
+                    phone.Tap(rest);
+                break;
+            case "tab": phone.Tab(rest); break;
+            case "back": phone.Back(); break;
+            case "menu":
+                if (rest == "")
+                {
+                    Console.WriteLine("menu: " + string.Join(" | ", phone.MenuEntries()));
+                    continue;
+                }
+                phone.Menu(rest);
+                break;
+            case "quit":
+                phone.Quit();
+                Requests();
+                return 0;
+            default: Console.WriteLine(help); continue;
+        }
+        Show();
+        if (phone.Activity.IsFinishing)
+            return 0;
+    }
+    catch (Exception e) when (e is ArgumentException || e is TimeoutException)
+    {
+        Console.WriteLine(e.Message);
+    }
+}
+phone.Quit();
+return 0;
+
+void Show()
+{
+    Console.Write(phone.Screen());
+    Requests();
+}
+
+void Requests()
+{
+    foreach (var request in phone.Requests())
+        Console.WriteLine("  >> " + request);
+}
