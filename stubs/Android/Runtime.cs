@@ -101,7 +101,6 @@ namespace Android.OS
         internal static void Prepare()
         {
             MainLooper = new Looper();
-            SetSynchronizationContext(MainLooper);
         }
 
         internal bool IsCurrentThread { get { return Thread.CurrentThread == thread; } }
@@ -118,7 +117,6 @@ namespace Android.OS
         /// </summary>
         internal bool RunUntilIdle(TimeSpan limit)
         {
-            SetSynchronizationContext(this);
             var end = DateTime.UtcNow + limit;
             while (true)
             {

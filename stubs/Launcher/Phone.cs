@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using Android.App;
 using Android.OS;
 using Android.Runtime;
@@ -45,19 +46,35 @@ namespace Launcher
             Looper.Prepare();
 
             var application = app.GetTypes().Single(t => t.GetCustomAttribute<ApplicationAttribute>() != null);
-            ((Application)Activator.CreateInstance(application, IntPtr.Zero, JniHandleOwnership.DoNotTransfer)).OnCreate();
             var main = app.GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
-            var phone = new Phone { Activity = (Activity)Activator.CreateInstance(main) };
-            phone.Activity.Create();
-            phone.Activity.Resume();
-            phone.Run();
+            var phone = new Phone();
+            phone.Do(() =>
+            {
+                ((Application)Activator.CreateInstance(application, IntPtr.Zero, JniHandleOwnership.DoNotTransfer)).OnCreate();
+                phone.Activity = (Activity)Activator.CreateInstance(main);
+                phone.Activity.Create();
+                phone.Activity.Resume();
+            });
             return phone;
         }
 
-        private void Run()
+        /// <summary>
+        /// Runs what the user did on the main thread, then until what it started has finished.
+        /// </summary>
+        private void Do(Action action)
         {
-            if (!Looper.MainLooper.RunUntilIdle(Limit))
-                throw new TimeoutException("the app was still busy after " + Limit);
+            var previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(Looper.MainLooper);
+            try
+            {
+                action();
+                if (!Looper.MainLooper.RunUntilIdle(Limit))
+                    throw new TimeoutException("the app was still busy after " + Limit);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
         }
 
         /// <summary>
@@ -72,8 +89,10 @@ namespace Launcher
                 matches = shown.Where(v => (v as TextView)?.Text?.IndexOf(target, StringComparison.OrdinalIgnoreCase) >= 0).ToList();
             if (matches.Count < n)
                 throw new ArgumentException("nothing shown is called \"" + target + "\"" + (n > 1 ? " " + n + " times" : ""));
-            for (View view = matches[n - 1]; view != null && !view.PerformClick(); view = view.Parent as View) { }
-            Run();
+            Do(() =>
+            {
+                for (View view = matches[n - 1]; view != null && !view.PerformClick(); view = view.Parent as View) { }
+            });
         }
 
         public void Tab(string tab)
@@ -82,14 +101,12 @@ namespace Launcher
             var index = Enumerable.Range(0, tabs.TabCount).FirstOrDefault(i => tabs.GetTabAt(i).Text.Equals(tab, StringComparison.OrdinalIgnoreCase) || (i + 1).ToString() == tab, -1);
             if (index < 0)
                 throw new ArgumentException("no tab " + tab);
-            tabs.GetTabAt(index).Select();
-            Run();
+            Do(tabs.GetTabAt(index).Select);
         }
 
         public void Back()
         {
-            Activity.OnBackPressed();
-            Run();
+            Do(Activity.OnBackPressed);
         }
 
         /// <summary>
@@ -100,14 +117,16 @@ namespace Launcher
             var nav = All(Activity.content).OfType<NavigationView>().Single();
             var item = Items((Android.Views.Menu)nav.Menu).FirstOrDefault(i => i.Title.Equals(title, StringComparison.OrdinalIgnoreCase))
                 ?? throw new ArgumentException("no menu entry " + title);
-            item.listener?.OnMenuItemClick(item);
-            Run();
+            Do(() => item.listener?.OnMenuItemClick(item));
         }
 
         public void Quit()
         {
-            Activity.Pause();
-            Activity.Destroy();
+            Do(() =>
+            {
+                Activity.Pause();
+                Activity.Destroy();
+            });
         }
 
         public IEnumerable<string> MenuEntries()
