@@ -1,7 +1,5 @@
 using System.Linq;
-using Android.OS;
 using Android.Support.V7.Widget;
-using Android.Views;
 using GalveVio.Droid.Views.Adapters;
 using GalveVio.Logic;
 using GalveVio.Logic.Managers;
@@ -14,20 +12,14 @@ namespace GalveVio.Droid.Views
     /// <summary>
     /// Ranking tab: a grid of fighters. Opens the fighter of a shared link once the grid is shown.
     /// </summary>
-    public class RankingFragment : Android.Support.V4.App.Fragment
+    public class RankingFragment : ListaFragment
     {
-        private RecyclerView recyclerView;
-
-        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        protected override RecyclerView.LayoutManager CrearLayoutManager()
         {
-            View view = inflater.Inflate(Resource.Layout.ListaLayout, container, false);
-            recyclerView = (RecyclerView)view.FindViewById(Resource.Id.rv);
-            recyclerView.SetLayoutManager(new GridLayoutManager(this.Activity, GeneralOperation.ChannelsPerLine));
-            CargarRanking();
-            return view;
+            return new GridLayoutManager(this.Activity, GeneralOperation.ChannelsPerLine);
         }
 
-        private async void CargarRanking()
+        protected override async void Cargar()
         {
             RankingsList ranking = await Container.UnityContainer.Resolve<IRankingLoader>().Load();
             if (!ranking.Ranking.Any())

@@ -1,7 +1,4 @@
 using System.Linq;
-using Android.OS;
-using Android.Support.V7.Widget;
-using Android.Views;
 using GalveVio.Droid.Views.Adapters;
 using GalveVio.Logic;
 using GalveVio.Logic.Managers;
@@ -14,20 +11,9 @@ namespace GalveVio.Droid.Views
     /// <summary>
     /// Fight nights tab.
     /// </summary>
-    public class VeladasFragment : Android.Support.V4.App.Fragment
+    public class VeladasFragment : ListaFragment
     {
-        private RecyclerView recyclerView;
-
-        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
-        {
-            View view = inflater.Inflate(Resource.Layout.ListaLayout, container, false);
-            recyclerView = (RecyclerView)view.FindViewById(Resource.Id.rv);
-            recyclerView.SetLayoutManager(new LinearLayoutManager(this.Activity));
-            CargarVeladas();
-            return view;
-        }
-
-        private async void CargarVeladas()
+        protected override async void Cargar()
         {
             VeladasList veladas = await Container.UnityContainer.Resolve<IVeladasLoader>().Load();
             if (!veladas.Veladas.Any())

@@ -1,7 +1,4 @@
 using System.Linq;
-using Android.OS;
-using Android.Support.V7.Widget;
-using Android.Views;
 using GalveVio.Droid.Views.Adapters;
 using GalveVio.Logic;
 using GalveVio.Logic.Managers;
@@ -14,20 +11,9 @@ namespace GalveVio.Droid.Views.Noticias
     /// <summary>
     /// News tab. Shows the stored news when the loader comes back empty, then opens a shared story.
     /// </summary>
-    public class NoticiasFragment : Android.Support.V4.App.Fragment
+    public class NoticiasFragment : ListaFragment
     {
-        private RecyclerView recyclerView;
-
-        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
-        {
-            View view = inflater.Inflate(Resource.Layout.ListaLayout, container, false);
-            recyclerView = (RecyclerView)view.FindViewById(Resource.Id.rv);
-            recyclerView.SetLayoutManager(new LinearLayoutManager(this.Activity));
-            CargarNoticias();
-            return view;
-        }
-
-        private async void CargarNoticias()
+        protected override async void Cargar()
         {
             NoticiasList noticias = await Container.UnityContainer.Resolve<INoticiasLoader>().Load();
             if (!noticias.Noticias.Any())
