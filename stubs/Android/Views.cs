@@ -151,14 +151,12 @@ namespace Android.Views
     public interface IMenu
     {
         IMenuItem GetItem(int index);
-        int Size();
     }
 
     public interface ISubMenu : IMenu { }
 
     public interface IMenuItem
     {
-        int ItemId { get; }
         ISubMenu SubMenu { get; }
         IMenuItem SetOnMenuItemClickListener(IMenuItemOnMenuItemClickListener menuItemClickListener);
     }
@@ -175,20 +173,17 @@ namespace Android.Views
             foreach (var e in menu.Elements("item"))
                 items.Add(new Item
                 {
-                    ItemId = resources.Reference(new XmlAttributes(e).GetAttributeValue(XmlAttributes.AndroidNs, "id") ?? "@id/none"),
                     Title = resources.Text(new XmlAttributes(e).GetAttributeValue(XmlAttributes.AndroidNs, "title")),
                     SubMenu = e.Element("menu") == null ? null : new Menu(e.Element("menu"), resources)
                 });
         }
 
         public IMenuItem GetItem(int index) { return items[index]; }
-        public int Size() { return items.Count; }
 
         internal class Item : IMenuItem
         {
             internal string Title;
             internal IMenuItemOnMenuItemClickListener listener;
-            public int ItemId { get; set; }
             public ISubMenu SubMenu { get; set; }
 
             public IMenuItem SetOnMenuItemClickListener(IMenuItemOnMenuItemClickListener menuItemClickListener)
@@ -439,12 +434,6 @@ namespace Android.Widget
     {
         public FrameLayout(Context context) : base(context) { }
         public FrameLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
-
-    public class ScrollView : FrameLayout
-    {
-        public ScrollView(Context context) : base(context) { }
-        public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 }
 

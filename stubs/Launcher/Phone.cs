@@ -114,8 +114,7 @@ namespace Launcher
         /// </summary>
         public void Menu(string title)
         {
-            var nav = All(Activity.content).OfType<NavigationView>().Single();
-            var item = Items((Android.Views.Menu)nav.Menu).FirstOrDefault(i => i.Title.Equals(title, StringComparison.OrdinalIgnoreCase))
+            var item = MenuItems().FirstOrDefault(i => i.Title.Equals(title, StringComparison.OrdinalIgnoreCase))
                 ?? throw new ArgumentException("no menu entry " + title);
             Do(() => item.listener?.OnMenuItemClick(item));
         }
@@ -131,7 +130,12 @@ namespace Launcher
 
         public IEnumerable<string> MenuEntries()
         {
-            return Items((Android.Views.Menu)All(Activity.content).OfType<NavigationView>().Single().Menu).Select(i => i.Title);
+            return MenuItems().Select(i => i.Title);
+        }
+
+        private IEnumerable<Android.Views.Menu.Item> MenuItems()
+        {
+            return Items((Android.Views.Menu)All(Activity.content).OfType<NavigationView>().Single().Menu);
         }
 
         /// <summary>
