@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Android.Webkit;
 using GalveVio.Droid;
+using GalveVio.Logic;
 using GalveVio.Logic.Managers;
 using Launcher;
 using Xunit;
@@ -13,9 +14,9 @@ namespace GalveVio.Tests
     /// </summary>
     public class AppTests
     {
-        internal static Phone Start(FeedServer server, Dictionary<string, object> link = null, string data = null)
+        internal static Phone Start(FeedServer server, Dictionary<string, object> link = null, string data = null, bool landscape = false)
         {
-            return Phone.Start(server.Url, link, data ?? FeedServer.TempData());
+            return Phone.Start(server.Url, link, data ?? FeedServer.TempData(), landscape);
         }
 
         [Fact]
@@ -27,6 +28,10 @@ namespace GalveVio.Tests
             Assert.Equal(new[] { "branch: session started", "hockeyapp: crash manager registered", "hockeyapp: metrics registered",
                 "onesignal: push registered", "analytics: screenview \"Noticias Android BETA\"", "ads: banner ad requested",
                 "ads: interstitial unit INTERSTITIAL_AD_UNIT_PLACEHOLDER", "ads: banner resumed" }, phone.Requests());
+
+            Start(server, landscape: true);
+            Assert.Equal((1080, 1920, 603, 1080), (GeneralOperation.DeviceWidth, GeneralOperation.DeviceHeight,
+                GeneralOperation.VideoFrameHeightPortrait, GeneralOperation.VideoFrameHeightLandScape));
         }
 
         [Fact]
@@ -62,6 +67,12 @@ namespace GalveVio.Tests
             Assert.Contains("Entrenamientos\n  [Más]\n  -\n    <imgView>\n    Saco\n  -\n    <imgView>\n    Sparring\n", screen);
             Assert.Equal(new[] { "Destacado", "Entrenamientos", "Highlights", "KO'S", "Motivacionales", "Peleas Completas" },
                 screen.Split('\n').Where(l => l.StartsWith("  ") && !l.StartsWith("   ") && l != "  [Más]" && l != "  -").Select(l => l.Trim()));
+
+            server.Set(FeedServer.Videos, new { Videos = new[] { new { titular = "Semana", tipo = "semanal", enlace = "https://youtu.be/sem1", imagen = "" } } });
+            phone = Start(server);
+            phone.Tab("Videos");
+            phone.Swipe("HorizontalScrollView", 2);
+            Assert.Contains("Entrenamientos\n  [Más]\n-\n", phone.Screen());
         }
 
         [Fact]
@@ -72,6 +83,11 @@ namespace GalveVio.Tests
             phone.Tab("Videos");
             phone.Tap("btnMas", 2);
             Assert.Equal("== BTE > VideoList ==\n<- Entrenamientos\n-\n  <imgView>\n  Saco\n-\n  <imgView>\n  Sparring\n", phone.Screen());
+            phone.Tap("toolbar");
+            Assert.StartsWith("== BTE ==\nNoticias  [Videos]", phone.Screen());
+
+            phone.Swipe("rv");
+            phone.Tap("btnMas", 2);
             phone.Tap("toolbar");
             Assert.StartsWith("== BTE ==\nNoticias  [Videos]", phone.Screen());
         }

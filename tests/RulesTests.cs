@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using GalveVio.Droid;
 using GalveVio.Droid.Views.Adapters;
@@ -27,7 +28,8 @@ namespace GalveVio.Tests
             using var server = new FeedServer();
             Start(server);
             Assert.Equal(2, (await Container.UnityContainer.Resolve<INoticiasLoader>().Load()).Noticias.Count);
-            Assert.Equal(7, (await Container.UnityContainer.Resolve<IVideosLoader>().Load()).Videos.Count);
+            Assert.Equal(new[] { "completas", "entrenamiento", "entrenamiento", "highlights", "kos", "motivational", "semanal" },
+                (await Container.UnityContainer.Resolve<IVideosLoader>().Load()).Videos.Select(v => v.tipo));
             Assert.Equal(1, server.Hits(FeedServer.Noticias));
             Assert.Equal(1, server.Hits(FeedServer.Videos));
         }

@@ -25,7 +25,7 @@ namespace Android.Content.Res
 
     public class Configuration
     {
-        public Orientation Orientation { get; set; } = Orientation.Portrait;
+        public Orientation Orientation { get { return Device.Landscape ? Orientation.Landscape : Orientation.Portrait; } }
     }
 
     /// <summary>

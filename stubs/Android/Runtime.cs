@@ -56,6 +56,7 @@ namespace Android.Runtime
         internal static Dictionary<string, object> LinkData = new Dictionary<string, object>();
         internal static readonly List<string> Requests = new List<string>();
         internal static Assembly App;
+        internal static bool Landscape;
 
         internal static void Log(string request) { lock (Requests) Requests.Add(request); }
 

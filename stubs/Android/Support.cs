@@ -278,24 +278,43 @@ namespace Android.Support.V7.Widget
         public const int ScrollStateIdle = 0;
         public const int ScrollStateDragging = 1;
         private LayoutManager layoutManager;
+        private Adapter adapter;
+        private readonly List<ViewHolder> holders = new List<ViewHolder>();
 
         public RecyclerView(Context context) : base(context) { }
         public RecyclerView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public RecyclerView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
 
-        public void SetLayoutManager(LayoutManager layout) { layoutManager = layout; }
+        public void SetLayoutManager(LayoutManager layout) { layoutManager = layout; layout.recyclerView = this; }
         public LayoutManager GetLayoutManager() { return layoutManager; }
 
         public void SetAdapter(Adapter adapter)
         {
             RemoveAllViews();
+            this.adapter = adapter;
+            holders.Clear();
             for (int i = 0; i < adapter.ItemCount; i++)
             {
                 var holder = adapter.OnCreateViewHolder(this, adapter.GetItemViewType(i));
                 holder.Position = i;
                 adapter.OnBindViewHolder(holder, i);
                 AddView(holder.ItemView);
+                holders.Add(holder);
             }
+        }
+
+        /// <summary>
+        /// A swipe along the list: its items go off the screen and come back bound again, then it
+        /// is flung and comes to rest.
+        /// </summary>
+        internal void Swipe(int velocity)
+        {
+            OnScrollStateChanged(ScrollStateDragging);
+            foreach (var holder in holders)
+                adapter.OnBindViewHolder(holder, holder.Position);
+            bool horizontal = (layoutManager as LinearLayoutManager)?.orientation == LinearLayoutManager.Horizontal;
+            Fling(horizontal ? velocity : 0, horizontal ? 0 : velocity);
+            OnScrollStateChanged(ScrollStateIdle);
         }
 
         public void AddOnScrollListener(OnScrollListener listener) { }
@@ -319,7 +338,10 @@ namespace Android.Support.V7.Widget
             public int Position { get; internal set; }
         }
 
-        public abstract class LayoutManager : Java.Lang.Object { }
+        public abstract class LayoutManager : Java.Lang.Object
+        {
+            internal RecyclerView recyclerView;
+        }
 
         public abstract class OnScrollListener : Java.Lang.Object
         {
@@ -333,12 +355,15 @@ namespace Android.Support.V7.Widget
         public const int Horizontal = 0;
         public const int Vertical = 1;
 
-        public LinearLayoutManager(Context context) { }
-        public LinearLayoutManager(Context context, int orientation, bool reverseLayout) { }
+        internal readonly int orientation = Vertical;
 
-        public int FindFirstVisibleItemPosition() { return 0; }
-        public int FindLastVisibleItemPosition() { return 0; }
-        public View FindViewByPosition(int position) { return null; }
+        public LinearLayoutManager(Context context) { }
+        public LinearLayoutManager(Context context, int orientation, bool reverseLayout) { this.orientation = orientation; }
+
+        // Every item counts as shown; an empty list has none (-1).
+        public int FindFirstVisibleItemPosition() { return recyclerView.ChildCount > 0 ? 0 : -1; }
+        public int FindLastVisibleItemPosition() { return recyclerView.ChildCount - 1; }
+        public View FindViewByPosition(int position) { return position >= 0 && position < recyclerView.ChildCount ? recyclerView.GetChildAt(position) : null; }
     }
 
     public class GridLayoutManager : LinearLayoutManager

@@ -116,7 +116,7 @@ namespace Android.Views
 
     public class Display
     {
-        public void GetSize(Point outSize) { outSize.X = 1080; outSize.Y = 1920; }
+        public void GetSize(Point outSize) { outSize.X = Device.Landscape ? 1920 : 1080; outSize.Y = Device.Landscape ? 1080 : 1920; }
     }
 
     public class MotionEvent
@@ -235,6 +235,8 @@ namespace Android.Views
             Click?.Invoke(this, EventArgs.Empty);
             return Click != null;
         }
+
+        public bool HasOnClickListeners { get { return Click != null; } }
 
         public bool Post(Action action)
         {

@@ -27,9 +27,10 @@ namespace Launcher
 
         /// <summary>
         /// server is the content server's address; link is the shared link's data that Branch hands
-        /// the app; data is the folder that keeps the app's files between starts.
+        /// the app; data is the folder that keeps the app's files between starts; landscape is how the
+        /// device is held.
         /// </summary>
-        public static Phone Start(string server, Dictionary<string, object> link = null, string data = null)
+        public static Phone Start(string server, Dictionary<string, object> link = null, string data = null, bool landscape = false)
         {
             server = server.TrimEnd('/');
             BoxeoOperations.Noticias = server + "/s/feed01/noticias.json";
@@ -40,6 +41,7 @@ namespace Launcher
             var app = Assembly.Load("GalveVio.Droid");
             Device.App = app;
             Device.LinkData = link ?? new Dictionary<string, object>();
+            Device.Landscape = landscape;
             if (data != null)
                 Device.DataDirectory = data;
             lock (Device.Requests) Device.Requests.Clear();
@@ -93,6 +95,17 @@ namespace Launcher
             {
                 for (View view = matches[n - 1]; view != null && !view.PerformClick(); view = view.Parent as View) { }
             });
+        }
+
+        /// <summary>
+        /// Swipes the n-th shown list whose id is named so.
+        /// </summary>
+        public void Swipe(string list, int n = 1)
+        {
+            var lists = Shown(Top()).OfType<Android.Support.V7.Widget.RecyclerView>().Where(v => v.IdName == list).ToList();
+            if (lists.Count < n)
+                throw new ArgumentException("no list " + list + (n > 1 ? " " + n : ""));
+            Do(() => lists[n - 1].Swipe(-3000));
         }
 
         public void Tab(string tab)

@@ -1,5 +1,5 @@
-// The launcher's command line: launcher SERVER [KEY=VALUE ...], where the pairs are the data of
-// the shared link that the app was opened with. Then one command a line.
+// The launcher's command line: launcher SERVER [landscape] [KEY=VALUE ...], where the pairs are
+// the data of the shared link that the app was opened with. Then one command a line.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,13 +7,13 @@ using Launcher;
 
 if (args.Length == 0)
 {
-    Console.WriteLine("usage: Launcher SERVER [KEY=VALUE ...]");
+    Console.WriteLine("usage: Launcher SERVER [landscape] [KEY=VALUE ...]");
     return 2;
 }
-var link = args.Skip(1).Select(a => a.Split('=', 2)).ToDictionary(p => p[0], p => (object)p[1]);
-var phone = Phone.Start(args[0], link);
+var link = args.Skip(1).Where(a => a != "landscape").Select(a => a.Split('=', 2)).ToDictionary(p => p[0], p => (object)p[1]);
+var phone = Phone.Start(args[0], link, landscape: args.Contains("landscape"));
 Show();
-const string help = "commands: tap ID-OR-TEXT [N] | tab NAME-OR-NUMBER | back | menu [ENTRY] | quit";
+const string help = "commands: tap ID-OR-TEXT [N] | swipe LIST-ID [N] | tab NAME-OR-NUMBER | back | menu [ENTRY] | quit";
 Console.WriteLine(help);
 while (true)
 {
@@ -35,6 +35,13 @@ while (true)
                     phone.Tap(rest.Substring(0, n), index);
                 else
                     phone.Tap(rest);
+                break;
+            case "swipe":
+                var m = rest.LastIndexOf(' ');
+                if (m > 0 && int.TryParse(rest.Substring(m + 1), out var nth))
+                    phone.Swipe(rest.Substring(0, m), nth);
+                else
+                    phone.Swipe(rest);
                 break;
             case "tab": phone.Tab(rest); break;
             case "back": phone.Back(); break;

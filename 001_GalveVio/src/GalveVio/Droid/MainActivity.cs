@@ -155,7 +155,7 @@ namespace GalveVio.Droid
         }
 
         // Normalises the stored sizes so DeviceWidth is the shorter side. The two video frame
-        // heights are swapped along with it.
+        // heights are then taken from it, as in portrait.
         private void SetWidthWiderThanHight()
         {
             if (GeneralOperation.DeviceWidth > GeneralOperation.DeviceHeight)
@@ -164,9 +164,8 @@ namespace GalveVio.Droid
                 GeneralOperation.DeviceHeight = GeneralOperation.DeviceWidth;
                 GeneralOperation.DeviceWidth = a;
 
-                int b = GeneralOperation.VideoFrameHeightPortrait;
-                GeneralOperation.VideoFrameHeightPortrait = GeneralOperation.VideoFrameHeightLandScape;
-                GeneralOperation.VideoFrameHeightLandScape = b;
+                GeneralOperation.VideoFrameHeightPortrait = a/16*9;
+                GeneralOperation.VideoFrameHeightLandScape = a;
             }
         }
 

@@ -34,7 +34,7 @@ namespace GalveVio.Logic.Managers.VideosLoaderManager
 				if (videosList == null) {
 					videosList = new VideosList ();
 				} else {
-					videosList.Videos.OrderBy (p => p.tipo);
+					videosList.Videos = videosList.Videos.OrderBy (p => p.tipo).ToList ();
 					AppSettingsManager.Instance.Videos = videosList;
 				}
 			}

@@ -43,12 +43,14 @@ namespace GalveVio.Droid.Views.Adapters
         }
 
         /// <summary>
-        /// Each bind adds another handler to the "more" button; this is harmless only because each
-        /// position has its own view type and so its own holder.
+        /// Each position has its own view type and so its own holder, which gets its title and its
+        /// "more" handler on its first bind only.
         /// </summary>
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
         {
             var view = holder as VideoListViewHolder;
+            if (view.moreButton.HasOnClickListeners)
+                return;
 
             if (position == 0)
             {

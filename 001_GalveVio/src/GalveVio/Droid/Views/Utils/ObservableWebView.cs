@@ -75,8 +75,8 @@ namespace GalveVio.Droid.Views.Utils
             Clickable = true;
             this.context = context;
             matrix = new Matrix();
-            // Only matrix and parent are shared with the listener. The numbers are copied at this
-            // point (saveScale 1, sizes 0), and later changes on either side stay separate.
+            // The listener works on this view's mode, scale, limits and sizes through parent, so a
+            // pinch's scale is what drag, fixTrans and OnMeasure then use.
             mScaleDetector = new ScaleGestureDetector(context, new ScaleListener(this.mode, TouchImageView.ZOOM, this.saveScale, this.minScale, this.maxScale, this, matrix, this.origWidth, this.origHeight, this.viewWidth, this.viewHeight));
             m = new float[9];
             ImageMatrix = matrix;
@@ -119,33 +119,33 @@ namespace GalveVio.Droid.Views.Utils
 
             public override bool OnScaleBegin(ScaleGestureDetector detector)
             {
-                mode = ZOOM;
+                parent.mode = ZOOM;
                 return true;
             }
 
             public override bool OnScale(ScaleGestureDetector detector)
             {
                 float mScaleFactor = detector.ScaleFactor;
-                float origScale = saveScale;
-                saveScale *= mScaleFactor;
+                float origScale = parent.saveScale;
+                parent.saveScale *= mScaleFactor;
                 // Clamping fixes the factor so the scale lands exactly on the limit. Example: 2.5
                 // x 1.6 = 4.0, which is above 3, so the factor becomes 3/2.5 = 1.2.
-                if (saveScale > maxScale)
+                if (parent.saveScale > parent.maxScale)
                 {
-                    saveScale = maxScale;
-                    mScaleFactor = maxScale / origScale;
+                    parent.saveScale = parent.maxScale;
+                    mScaleFactor = parent.maxScale / origScale;
                 }
-                else if (saveScale < minScale)
+                else if (parent.saveScale < parent.minScale)
                 {
-                    saveScale = minScale;
-                    mScaleFactor = minScale / origScale;
+                    parent.saveScale = parent.minScale;
+                    mScaleFactor = parent.minScale / origScale;
                 }
 
                 // While the scaled image still fits the view on either axis, zoom is centred on
                 // the view. Otherwise it follows the fingers.
-                if (origWidth * saveScale <= viewWidth || origHeight * saveScale <= viewHeight)
+                if (parent.origWidth * parent.saveScale <= parent.viewWidth || parent.origHeight * parent.saveScale <= parent.viewHeight)
                 {
-                    matrix.PostScale(mScaleFactor, mScaleFactor, viewWidth / 2, viewHeight / 2);
+                    matrix.PostScale(mScaleFactor, mScaleFactor, parent.viewWidth / 2, parent.viewHeight / 2);
                 }
                 else
                 {
@@ -231,8 +231,13 @@ namespace GalveVio.Droid.Views.Utils
                 float scale;
 
                 Android.Graphics.Drawables.Drawable drawable = Drawable;
+                // With no image yet, the size is forgotten so that a measure at the same size fits
+                // the image once it is set.
                 if (drawable == null || drawable.IntrinsicWidth == 0 || drawable.IntrinsicHeight == 0)
+                {
+                    oldMeasuredWidth = oldMeasuredHeight = 0;
                     return;
+                }
                 int bmWidth = drawable.IntrinsicWidth;
                 int bmHeight = drawable.IntrinsicHeight;
 

@@ -190,8 +190,8 @@ namespace GalveVio.Droid.Views.Utils
         /// <returns></returns>
         public override bool Fling(int velocityX, int velocityY)
         {
-            // This needs a LinearLayoutManager, because the cast throws for any other manager. It
-            // also expects at least one visible child.
+            // This needs a LinearLayoutManager, because the cast throws for any other manager. With
+            // no visible child there is nothing to snap, and the fling is left unhandled.
             LinearLayoutManager lmanager = (LinearLayoutManager)GetLayoutManager();
             //Get screen width  
             int screenWidth = this.Resources.DisplayMetrics.WidthPixels;
@@ -201,6 +201,8 @@ namespace GalveVio.Droid.Views.Utils
             //Get lefttmost item view  
             int firstItem = lmanager.FindFirstVisibleItemPosition();
             View firstItemView = lmanager.FindViewByPosition(firstItem);
+            if (lastItemView == null || firstItemView == null)
+                return false;
             //Calculate space needed to make most right item center   
             int targetScrollPos1 = (screenWidth - lastItemView.Width) / 2;
             //Calculate space needed to make most left item center   
@@ -257,6 +259,8 @@ namespace GalveVio.Droid.Views.Utils
                 //Get left end most item view  
                 int firstItem = lmanager.FindFirstVisibleItemPosition();
                 View firstItemView = lmanager.FindViewByPosition(firstItem);
+                if (lastItemView == null || firstItemView == null)
+                    return;
                 //Calculate space needed to make most right item center   
                 int targetScrollPos1 = (screenWidth - lastItemView.Width) / 2;
                 //Calculate space needed to make most left item center   

@@ -179,7 +179,7 @@ namespace GalveVio.Droid.Views.Utils
                 timerLoadYoutubeVideo.Stop();
             }
             player.Post(GetVideoUrl);
-            string codigoVideo = sc.result;
+            string codigoVideo = sc3.result;
             if (!string.IsNullOrWhiteSpace(codigoVideo) && codigoVideo != null)
             {
                 DroidApplication.currentActiviy.RunOnUiThread(async () =>
@@ -200,7 +200,7 @@ namespace GalveVio.Droid.Views.Utils
             {
                 player.Post(GetVideoUrl);
 
-                string codigoVideo = sc.result;
+                string codigoVideo = sc3.result;
                 if (!string.IsNullOrWhiteSpace(codigoVideo) && codigoVideo != null)
                 {
                     DroidApplication.currentActiviy.RunOnUiThread(() =>
@@ -307,8 +307,11 @@ namespace GalveVio.Droid.Views.Utils
 
         public void Seek(uint seconds)
         {
-            string adaptedMethod = string.Format("seekTo({0})", seconds);
-            player.EvaluateJavascript(adaptedMethod, null);
+            string adaptedMethod = string.Format("player.seekTo({0})", seconds);
+            DroidApplication.currentActiviy.RunOnUiThread(() =>
+            {
+                player.EvaluateJavascript(adaptedMethod, null);
+            });
         }
 
         public void AddVideoPlayer(View view)
@@ -317,7 +320,7 @@ namespace GalveVio.Droid.Views.Utils
             player.SetY(GeneralOperation.DeviceWidth- GeneralOperation.DeviceWidth/3);
             player.LayoutParameters.Width = GeneralOperation.DeviceHeight;
             player.RequestLayout();
-            activity.AddContentView(player, new LinearLayout.LayoutParams(-1 + GeneralOperation.StatusBarHeight, GeneralOperation.DeviceWidth/3));
+            activity.AddContentView(player, new LinearLayout.LayoutParams(-1, GeneralOperation.DeviceWidth/3));
         }
 
         public float GetTotalSeconds()
@@ -393,7 +396,7 @@ namespace GalveVio.Droid.Views.Utils
                 limitedMilliseconds = currentTime;
 
             float adaptedMilliseconds = 0;
-            if (float.TryParse(limitedMilliseconds, out adaptedMilliseconds))
+            if (float.TryParse(limitedMilliseconds, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out adaptedMilliseconds))
                 return adaptedMilliseconds;
             else
                 return 0;
@@ -438,10 +441,12 @@ namespace GalveVio.Droid.Views.Utils
 
         /// <summary>
         /// After this, player is null and every other member of this instance that touches it
-        /// throws.
+        /// throws. The playlist polling stops first.
         /// </summary>
         public void Dispose()
         {
+            if (timerLoadYoutubeVideo != null)
+                timerLoadYoutubeVideo.Stop();
             player.LoadUrl(string.Empty);
             player.Dispose();
             player = null;
