@@ -30,18 +30,12 @@ while (true)
         switch (words[0].ToLowerInvariant())
         {
             case "tap":
-                var n = rest.LastIndexOf(' ');
-                if (n > 0 && int.TryParse(rest.Substring(n + 1), out var index))
-                    phone.Tap(rest.Substring(0, n), index);
-                else
-                    phone.Tap(rest);
+                var (target, n) = Nth(rest);
+                phone.Tap(target, n);
                 break;
             case "swipe":
-                var m = rest.LastIndexOf(' ');
-                if (m > 0 && int.TryParse(rest.Substring(m + 1), out var nth))
-                    phone.Swipe(rest.Substring(0, m), nth);
-                else
-                    phone.Swipe(rest);
+                var (list, m) = Nth(rest);
+                phone.Swipe(list, m);
                 break;
             case "tab": phone.Tab(rest); break;
             case "back": phone.Back(); break;
@@ -81,4 +75,11 @@ void Requests()
 {
     foreach (var request in phone.Requests())
         Console.WriteLine("  >> " + request);
+}
+
+// "NAME N" names the N-th NAME; a plain NAME, the first.
+(string, int) Nth(string rest)
+{
+    var space = rest.LastIndexOf(' ');
+    return space > 0 && int.TryParse(rest.Substring(space + 1), out var n) ? (rest.Substring(0, space), n) : (rest, 1);
 }

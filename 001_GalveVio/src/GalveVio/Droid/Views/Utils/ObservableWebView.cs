@@ -77,7 +77,7 @@ namespace GalveVio.Droid.Views.Utils
             matrix = new Matrix();
             // The listener works on this view's mode, scale, limits and sizes through parent, so a
             // pinch's scale is what drag, fixTrans and OnMeasure then use.
-            mScaleDetector = new ScaleGestureDetector(context, new ScaleListener(this.mode, TouchImageView.ZOOM, this.saveScale, this.minScale, this.maxScale, this, matrix, this.origWidth, this.origHeight, this.viewWidth, this.viewHeight));
+            mScaleDetector = new ScaleGestureDetector(context, new ScaleListener(TouchImageView.ZOOM, this, matrix));
             m = new float[9];
             ImageMatrix = matrix;
             SetScaleType(ScaleType.Matrix);
@@ -93,28 +93,14 @@ namespace GalveVio.Droid.Views.Utils
         public class ScaleListener : ScaleGestureDetector.SimpleOnScaleGestureListener
         {
             private int ZOOM;
-            private int mode;
-            private float saveScale;
-            private float minScale;
-            private float maxScale;
             private TouchImageView parent;
-            private float origWidth, origHeight;
             private Matrix matrix;
-            private int viewWidth,viewHeight;
 
-            public ScaleListener(int mode, int ZOOM, float saveScale, float minScale, float maxScale, TouchImageView parent, Matrix matrix, float origWidth, float origHeight, int viewWidth, int viewHeight)
+            public ScaleListener(int ZOOM, TouchImageView parent, Matrix matrix)
             {
-                this.mode = mode;
                 this.ZOOM = ZOOM;
-                this.saveScale = saveScale;
-                this.minScale = minScale;
-                this.maxScale = maxScale;
                 this.parent = parent;
-                this.origWidth = origWidth;
-                this.origHeight = origHeight;
                 this.matrix = matrix;
-                this.viewWidth = viewWidth;
-                this.viewHeight = viewHeight;
             }
 
             public override bool OnScaleBegin(ScaleGestureDetector detector)
