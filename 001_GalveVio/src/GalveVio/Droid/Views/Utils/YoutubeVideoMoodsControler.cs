@@ -63,10 +63,10 @@ namespace GalveVio.Droid.Views.Utils
 
         private Activity activity;
 
-        private StringCallback sc;
-        private StringCallback sc1;
-        private StringCallback sc2;
-        private StringCallback sc3;
+        private StringCallback durationCallback;
+        private StringCallback currentTimeCallback;
+        private StringCallback statusCallback;
+        private StringCallback videoUrlCallback;
 
         private bool isStoped;
 
@@ -86,12 +86,10 @@ namespace GalveVio.Droid.Views.Utils
         public void SetWebView(WebView webView)
         {
             player = webView;
-            // Each query writes to its own callback: sc for duration, sc1 for current time, sc2
-            // for state and sc3 for video URL.
-            sc = new StringCallback();
-            sc1 = new StringCallback();
-            sc2 = new StringCallback();
-            sc3 = new StringCallback();
+            durationCallback = new StringCallback();
+            currentTimeCallback = new StringCallback();
+            statusCallback = new StringCallback();
+            videoUrlCallback = new StringCallback();
 
             string url = string.Format(htmlUri, "");
             player.LoadUrl(url);
@@ -179,7 +177,7 @@ namespace GalveVio.Droid.Views.Utils
                 timerLoadYoutubeVideo.Stop();
             }
             player.Post(GetVideoUrl);
-            string codigoVideo = sc3.result;
+            string codigoVideo = videoUrlCallback.result;
             if (!string.IsNullOrWhiteSpace(codigoVideo) && codigoVideo != null)
             {
                 DroidApplication.currentActiviy.RunOnUiThread(async () =>
@@ -200,7 +198,7 @@ namespace GalveVio.Droid.Views.Utils
             {
                 player.Post(GetVideoUrl);
 
-                string codigoVideo = sc3.result;
+                string codigoVideo = videoUrlCallback.result;
                 if (!string.IsNullOrWhiteSpace(codigoVideo) && codigoVideo != null)
                 {
                     DroidApplication.currentActiviy.RunOnUiThread(() =>
@@ -326,7 +324,7 @@ namespace GalveVio.Droid.Views.Utils
         public float GetTotalSeconds()
         {
             player.Post(GetTotalSecondsJavascript);
-            string duration = sc.result;
+            string duration = durationCallback.result;
             if (!string.IsNullOrWhiteSpace(duration) && duration != null)
             {
                 // Invariant culture means a value like 212.5 parses the same on every device
@@ -339,7 +337,7 @@ namespace GalveVio.Droid.Views.Utils
         public float GetCurrentTime()
         {
             player.Post(GetCurrentTimeJavascript);
-            string currentTime = sc1.result;
+            string currentTime = currentTimeCallback.result;
             if (!string.IsNullOrEmpty(currentTime))
             {
                 previousTime = LimitCurrentTime(currentTime);
@@ -362,22 +360,22 @@ namespace GalveVio.Droid.Views.Utils
 
         private void GetCurrentTimeJavascript()
         {
-            player.EvaluateJavascript("player.getCurrentTime()", sc1);
+            player.EvaluateJavascript("player.getCurrentTime()", currentTimeCallback);
         }
 
         private void GetTotalSecondsJavascript()
         {
-            player.EvaluateJavascript("player.getDuration()", sc);
+            player.EvaluateJavascript("player.getDuration()", durationCallback);
         }
 
         private void GetVideoUrl()
         {
-            player.EvaluateJavascript("player.getVideoUrl()", sc3);
+            player.EvaluateJavascript("player.getVideoUrl()", videoUrlCallback);
         }
 
         private void GetStatusJavascript()
         {
-            player.EvaluateJavascript("player.getPlayerState()", sc2);
+            player.EvaluateJavascript("player.getPlayerState()", statusCallback);
         }
 
         /// <summary>
@@ -409,7 +407,7 @@ namespace GalveVio.Droid.Views.Utils
         private void CheckPlayerStatus()
         {
             player.Post(GetStatusJavascript);
-            string playerStatus = sc2.result;
+            string playerStatus = statusCallback.result;
             if (!string.IsNullOrWhiteSpace(playerStatus))
             {
                 status = (YoutubeVideoStatus)int.Parse(playerStatus);
