@@ -160,12 +160,12 @@ namespace GalveVio.Droid
         {
             if (GeneralOperation.DeviceWidth > GeneralOperation.DeviceHeight)
             {
-                int a = GeneralOperation.DeviceHeight;
+                int shorterSide = GeneralOperation.DeviceHeight;
                 GeneralOperation.DeviceHeight = GeneralOperation.DeviceWidth;
-                GeneralOperation.DeviceWidth = a;
+                GeneralOperation.DeviceWidth = shorterSide;
 
-                GeneralOperation.VideoFrameHeightPortrait = a/16*9;
-                GeneralOperation.VideoFrameHeightLandScape = a;
+                GeneralOperation.VideoFrameHeightPortrait = shorterSide/16*9;
+                GeneralOperation.VideoFrameHeightLandScape = shorterSide;
             }
         }
 

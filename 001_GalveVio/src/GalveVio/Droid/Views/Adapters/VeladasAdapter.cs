@@ -55,11 +55,11 @@ namespace GalveVio.Droid.Views.Adapters
 		/// </summary>
 		private void OnClick(int position)
 		{
-            VeladasView veladasLeft = new VeladasView();
-            veladasLeft.SetInfo(veladasList.Veladas[position]);
+            VeladasView veladasView = new VeladasView();
+            veladasView.SetInfo(veladasList.Veladas[position]);
 			var tr = ((AppCompatActivity)DroidApplication.currentActiviy).SupportFragmentManager.BeginTransaction();
 			tr.SetCustomAnimations(Resource.Animation.slide_in_from_left, Resource.Animation.slide_out_from_left, Resource.Animation.slide_in_from_right, Resource.Animation.slide_out_from_right);
-			tr.Add(Resource.Id.container_noticias, veladasLeft);
+			tr.Add(Resource.Id.container_noticias, veladasView);
 			tr.AddToBackStack("Pop");
 			tr.Commit();
 		}

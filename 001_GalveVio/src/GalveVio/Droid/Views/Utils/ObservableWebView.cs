@@ -271,10 +271,10 @@ namespace GalveVio.Droid.Views.Utils
                 case MotionEventActions.Move:
                     if (mode == DRAG)
                     {
-                        float xX = curr.X - last.X;
-                        float yY = curr.Y - last.Y;
-                        float fixTransX = getFixDragTrans(xX, viewWidth, origWidth * saveScale);
-                        float fixTransY = getFixDragTrans(yY, viewHeight, origHeight * saveScale);
+                        float deltaX = curr.X - last.X;
+                        float deltaY = curr.Y - last.Y;
+                        float fixTransX = getFixDragTrans(deltaX, viewWidth, origWidth * saveScale);
+                        float fixTransY = getFixDragTrans(deltaY, viewHeight, origHeight * saveScale);
                         matrix.PostTranslate(fixTransX, fixTransY);
                         fixTrans();
                         last.Set(curr.X, curr.Y);

@@ -85,7 +85,7 @@ namespace GalveVio.Droid.Views.Utils
 
         private CoordinatorLayout coordinatorLayoutRef;
         private AppBarLayout childRef;
-        private FlingBehavior behaviorWeakReference;
+        private FlingBehavior behaviorRef;
 
         /// <summary>
         /// This leaves all references null, so OnScrolled never replays a fling.
@@ -104,7 +104,7 @@ namespace GalveVio.Droid.Views.Utils
         {
             coordinatorLayoutRef = coordinatorLayout;
             childRef = child;
-            behaviorWeakReference = barBehavior;
+            behaviorRef = barBehavior;
         }
 
         /// <summary>
@@ -151,12 +151,12 @@ namespace GalveVio.Droid.Views.Utils
             // we can safely call 'Behavior.onNestedFling(…)' because it's not from a manual scrolling. 
             // Otherwise this method is being called every time y has a 0 value
             // and we don't want collapse the AppBar every time is shown at scrolled pos 0
-            if (scrolledY <= 0 && !dragging && (childRef != null) && (coordinatorLayoutRef != null) && (behaviorWeakReference != null))
+            if (scrolledY <= 0 && !dragging && (childRef != null) && (coordinatorLayoutRef != null) && (behaviorRef != null))
             {
                 // This goes back through FlingBehavior.OnNestedFling, which halves the velocity
                 // again and stores it. Each replay therefore shrinks it, e.g. 800, then 400, then
                 // 200.
-                behaviorWeakReference.OnNestedFling(coordinatorLayoutRef, childRef, recyclerView, 0, velocity, false);
+                behaviorRef.OnNestedFling(coordinatorLayoutRef, childRef, recyclerView, 0, velocity, false);
             }
         }
     }

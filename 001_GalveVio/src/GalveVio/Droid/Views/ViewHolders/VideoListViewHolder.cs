@@ -35,10 +35,10 @@ namespace GalveVio.Droid.Views.ViewHolders
 		/// </summary>
 		public static VideoListViewHolder NewInstance(View parent, VideosList videoList)
 		{
-            VideosHorizontalAdapter videosList= new VideosHorizontalAdapter(videoList);
+            VideosHorizontalAdapter adapter = new VideosHorizontalAdapter(videoList);
 			RecyclerView horizontalList = parent.FindViewById<RecyclerView>(Resource.Id.HorizontalScrollView);
 			horizontalList.SetLayoutManager(new LinearLayoutManager(DroidApplication.currentActiviy, LinearLayoutManager.Horizontal, false));
-			horizontalList.SetAdapter(videosList);
+			horizontalList.SetAdapter(adapter);
 			// Lets the outer vertical list keep the scroll gestures while the carousel scrolls
 			// only sideways.
 			horizontalList.NestedScrollingEnabled = false;
