@@ -63,8 +63,7 @@ namespace GalveVio.Droid.Views.Adapters
 			var imageView = itemView.FindViewById<ImageView>(Resource.Id.imgView);
             // The ranking card has no author label, so the holder gets null and SetAutor must not
             // be called.
-            var autor = (TextView)null;
-            return new RankingViewHolder(itemView, titulo, imageView, autor, OnClick);
+            return new RankingViewHolder(itemView, titulo, imageView, null, OnClick);
 
         }
 

@@ -227,16 +227,16 @@ namespace GalveVio.Droid.Views.Utils
                 int bmWidth = drawable.IntrinsicWidth;
                 int bmHeight = drawable.IntrinsicHeight;
 
-                float scaleX = (float)viewWidth / (float)bmWidth;
-                float scaleY = (float)viewHeight / (float)bmHeight;
+                float scaleX = (float)viewWidth / bmWidth;
+                float scaleY = (float)viewHeight / bmHeight;
                 scale = System.Math.Min(scaleX, scaleY);
                 matrix.SetScale(scale, scale);
 
                 // Center the image
-                float redundantYSpace = (float)viewHeight - (scale * (float)bmHeight);
-                float redundantXSpace = (float)viewWidth - (scale * (float)bmWidth);
-                redundantYSpace /= (float)2;
-                redundantXSpace /= (float)2;
+                float redundantYSpace = viewHeight - scale * bmHeight;
+                float redundantXSpace = viewWidth - scale * bmWidth;
+                redundantYSpace /= 2;
+                redundantXSpace /= 2;
 
                 matrix.PostTranslate(redundantXSpace, redundantYSpace);
 
@@ -282,7 +282,7 @@ namespace GalveVio.Droid.Views.Utils
                         // m holds values taken inside fixTrans before its correction. The sum is 0
                         // when clamping undid the whole horizontal move, e.g. at the left edge a
                         // +10 drag gets a -10 correction, or when the image fits the width.
-                        float transX = (float)m[Matrix.MtransX];
+                        float transX = m[Matrix.MtransX];
                         int comparacion = (int)(getFixTrans(transX, viewWidth, origWidth * saveScale) + fixTransX);
 
                         if (comparacion == 0)

@@ -316,13 +316,13 @@ namespace GalveVio.Droid.Views.Utils
                 if (MeasureSpec.GetMode(heightMeasureSpec) == MeasureSpecMode.Exactly)
                 {
                     height = MeasureSpec.GetSize(heightMeasureSpec);
-                    width = (int)System.Math.Ceiling((float)height * (float)drawable.IntrinsicWidth / drawable.IntrinsicHeight);
+                    width = (int)System.Math.Ceiling((float)height * drawable.IntrinsicWidth / drawable.IntrinsicHeight);
                 }
                 else
                 {
                     width = MeasureSpec.GetSize(widthMeasureSpec);
                     // Example: a 1600x900 drawable at width 1080 gives ceil(607.5) = 608.
-                    height = (int)System.Math.Ceiling((float)width * (float)drawable.IntrinsicHeight / drawable.IntrinsicWidth);
+                    height = (int)System.Math.Ceiling((float)width * drawable.IntrinsicHeight / drawable.IntrinsicWidth);
                 }
                 SetMeasuredDimension(width, height);
             }

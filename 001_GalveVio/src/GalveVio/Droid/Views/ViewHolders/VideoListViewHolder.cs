@@ -45,10 +45,8 @@ namespace GalveVio.Droid.Views.ViewHolders
 			var titulo = parent.FindViewById<TextView>(Resource.Id.lblTituloLista);
 			// This row layout has no image or author view, so these stay null and SetAutor and
 			// SetUrlImage must not be called on it.
-			var imageView = (ImageView) null;
-            var autor = (TextView) null;
             var moreButton = parent.FindViewById<Button>(Resource.Id.btnMas);
-			return new VideoListViewHolder(parent, titulo, imageView, autor, moreButton);
+			return new VideoListViewHolder(parent, titulo, null, null, moreButton);
 		}
 
         public void SetTitulo(string text)
