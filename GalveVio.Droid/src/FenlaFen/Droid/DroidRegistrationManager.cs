@@ -18,20 +18,20 @@ namespace FenlaFen.Droid
     {
         public static void Register()
         {
-            var c = new Unity.UnityContainer();
+            var container = new Unity.UnityContainer();
             // The container is published first, so code that goes through Container sees every
             // registration made below.
-            Container.SetUnityContainer(c);
+            Container.SetUnityContainer(container);
 
-            c.RegisterType<IAppSettings, AppSettings>(new Unity.Lifetime.ContainerControlledLifetimeManager());
+            container.RegisterType<IAppSettings, AppSettings>(new Unity.Lifetime.ContainerControlledLifetimeManager());
 
-            c.RegisterType<IConnectionManager, ConnectionManager>(new Unity.Lifetime.ContainerControlledLifetimeManager());
+            container.RegisterType<IConnectionManager, ConnectionManager>(new Unity.Lifetime.ContainerControlledLifetimeManager());
             // InjectionConstructor takes the already-resolved instance, so the connection manager
             // is created here, at registration, not when a loader is first resolved.
-            c.RegisterType<INoticiasLoader, NoticiasLoader>(new Unity.Lifetime.ContainerControlledLifetimeManager(), new Unity.Injection.InjectionConstructor(c.Resolve<IConnectionManager>()));
-            c.RegisterType<IVideosLoader, VideosLoader>(new Unity.Lifetime.ContainerControlledLifetimeManager(), new Unity.Injection.InjectionConstructor(c.Resolve<IConnectionManager>()));
-            c.RegisterType<IRankingLoader, RankingLoader>(new Unity.Lifetime.ContainerControlledLifetimeManager(), new Unity.Injection.InjectionConstructor(c.Resolve<IConnectionManager>()));
-            c.RegisterType<IVeladasLoader, VeladasLoader>(new Unity.Lifetime.ContainerControlledLifetimeManager(), new Unity.Injection.InjectionConstructor(c.Resolve<IConnectionManager>()));
+            container.RegisterType<INoticiasLoader, NoticiasLoader>(new Unity.Lifetime.ContainerControlledLifetimeManager(), new Unity.Injection.InjectionConstructor(container.Resolve<IConnectionManager>()));
+            container.RegisterType<IVideosLoader, VideosLoader>(new Unity.Lifetime.ContainerControlledLifetimeManager(), new Unity.Injection.InjectionConstructor(container.Resolve<IConnectionManager>()));
+            container.RegisterType<IRankingLoader, RankingLoader>(new Unity.Lifetime.ContainerControlledLifetimeManager(), new Unity.Injection.InjectionConstructor(container.Resolve<IConnectionManager>()));
+            container.RegisterType<IVeladasLoader, VeladasLoader>(new Unity.Lifetime.ContainerControlledLifetimeManager(), new Unity.Injection.InjectionConstructor(container.Resolve<IConnectionManager>()));
         }
     }
 }
